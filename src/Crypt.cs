@@ -187,13 +187,8 @@ namespace Jalmera.Core
                 sIV = "YOUR_IV_";
                 byte[] Key = Encoding.ASCII.GetBytes(sIV);
                 byte[] IV = Encoding.ASCII.GetBytes(sKey);
-                Encoding encoding = new UnicodeEncoding();
                 //读取文件数据
-                FileStream fsRead = new FileStream(filePath, FileMode.Open, FileAccess.Read);
-                StreamReader srRead = new StreamReader(fsRead, encoding);
-                string strData = srRead.ReadToEnd();
-                byte[] btEncrypt = encoding.GetBytes(strData);
-                fsRead.Close();
+                byte[] btEncrypt = File.ReadAllBytes(filePath);
                 //加密
                 FileStream fsOutput = new FileStream(outPath, FileMode.Create, FileAccess.Write);
                 ICryptoTransform encrypto = cryptotedes.CreateEncryptor(IV, Key);

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Text;
 using Jalmera.Core;
 using Xunit;
 
@@ -27,6 +29,37 @@ namespace Jalmera.Core.Tests
             Assert.Equal("", Crypt.Encrypt(Crypt.EncryptType.DES, "", "8charkey"));
             Assert.Equal("", Crypt.Decrypt(Crypt.EncryptType.DES, null, "8charkey"));
             Assert.ThrowsAny<Exception>(() => Crypt.Encrypt(Crypt.EncryptType.TripleDES, "text", "tooshortkey"));
+        }
+
+        [Fact]
+        public void EncryptFileThenDecryptFileGivesTheBytesBack()
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes("odd 加密 bytes!");
+            string plain = Path.GetTempFileName();
+            string cipher = plain + ".des";
+            string back = plain + ".back";
+            try
+            {
+                File.WriteAllBytes(plain, bytes);
+                Assert.True(Crypt.EncryptFile(plain, cipher, "8charkey"));
+                Assert.NotEqual(bytes, File.ReadAllBytes(cipher));
+                Assert.True(Crypt.DecryptFile(cipher, back, "8charkey"));
+                Assert.Equal(bytes, File.ReadAllBytes(back));
+
+                Crypt.EncryptFile(plain, "8charkey");
+                Assert.NotEqual(bytes, File.ReadAllBytes(plain));
+                Crypt.DecryptFile(plain, "8charkey");
+                Assert.Equal(bytes, File.ReadAllBytes(plain));
+
+                Assert.Throws<FileNotFoundException>(() => Crypt.EncryptFile(plain + ".missing", cipher, "8charkey"));
+                Assert.Throws<FileNotFoundException>(() => Crypt.DecryptFile(plain + ".missing", back, "8charkey"));
+            }
+            finally
+            {
+                File.Delete(plain);
+                File.Delete(cipher);
+                File.Delete(back);
+            }
         }
 
         [Fact]
