@@ -57,7 +57,7 @@ namespace Jalmera.Core
                 subkeyNames = myKey.GetSubKeyNames();
                 foreach (string subName in subkeyNames)
                 {
-                    if (subName == name)
+                    if (subName.ToLower() == name.ToLower())
 
                         myKey.DeleteSubKeyTree(name);
                 }
@@ -76,7 +76,7 @@ namespace Jalmera.Core
             subkeyNames = myKey.GetSubKeyNames();
             foreach (string subName in subkeyNames)
             {
-                if (subName == name)
+                if (subName.ToLower() == name.ToLower())
                 {
                     result = true;
                     return result;
