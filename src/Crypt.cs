@@ -259,7 +259,11 @@ namespace Jalmera.Core
                     ICryptoTransform decrypto = cryptotedes.CreateDecryptor(Key, IV);
 
                     CryptoStream encStream = new CryptoStream(fsRead, decrypto, CryptoStreamMode.Read);
-                    readLength = encStream.Read(btFile, 0, btFile.Length);
+                    int count;
+                    while ((count = encStream.Read(btFile, readLength, btFile.Length - readLength)) > 0)
+                    {
+                        readLength += count;
+                    }
                 }
                 catch (Exception e)
                 {

@@ -41,6 +41,7 @@ namespace Jalmera.Core
             }; //可分割圆弧的点阵
             m_path.AddClosedCurve(ptr_2, (float)p_2); //通过设置的点阵与弧度添加到path中
             sender.Region = new Region(m_path); //关键一步，让控件根据Path进行绘制窗口区域，多余部分切割掉
+            m_path.Dispose();
         }
 
         public void Type(Control sender, double p_2)
@@ -74,6 +75,7 @@ namespace Jalmera.Core
             }; //可分割圆弧的点阵
             m_path.AddClosedCurve(ptr_2, (float)p_2); //通过设置的点阵与弧度添加到path中
             sender.Region = new Region(m_path); //关键一步，让控件根据Path进行绘制窗口区域，多余部分切割掉
+            m_path.Dispose();
         }
     }
 }

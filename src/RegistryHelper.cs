@@ -14,7 +14,7 @@ namespace Jalmera.Core
         public string GetRegistryData(RegistryKey root, string subkey, string name)
         {
             string registData = "";
-            RegistryKey myKey = root.OpenSubKey(subkey, true);
+            RegistryKey myKey = root.OpenSubKey(subkey, false);
             if (myKey != null)
             {
                 object value = myKey.GetValue(name);
@@ -22,6 +22,7 @@ namespace Jalmera.Core
                 {
                     registData = value.ToString();
                 }
+                myKey.Close();
 
             }
             return registData;
@@ -39,6 +40,7 @@ namespace Jalmera.Core
         {
             RegistryKey myKey = root.CreateSubKey(subkey);
             myKey.SetValue(name, value);
+            myKey.Close();
         }
 
         /// <summary>
@@ -54,6 +56,10 @@ namespace Jalmera.Core
            
            
                 RegistryKey myKey = root.OpenSubKey(subkey, true);
+                if (myKey == null)
+                {
+                    return;
+                }
                 subkeyNames = myKey.GetSubKeyNames();
                 foreach (string subName in subkeyNames)
                 {
@@ -61,6 +67,7 @@ namespace Jalmera.Core
 
                         myKey.DeleteSubKeyTree(name);
                 }
+                myKey.Close();
          
         }
         public bool IsRegistryExist(RegistryKey root, string subkey, string name)
@@ -68,7 +75,7 @@ namespace Jalmera.Core
             bool result = false;
 
             string[] subkeyNames;
-            RegistryKey myKey = root.OpenSubKey(subkey, true);
+            RegistryKey myKey = root.OpenSubKey(subkey, false);
             if (myKey == null)
             {
                 return result;
@@ -79,11 +86,13 @@ namespace Jalmera.Core
                 if (subName.ToLower() == name.ToLower())
                 {
                     result = true;
+                    myKey.Close();
                     return result;
                 }
 
 
             }
+            myKey.Close();
             return result;
         }
     }
