@@ -178,20 +178,20 @@ namespace Jalmera.Core
             string sIV = string.Empty;
             if (isExist)
             {
-                DESCryptoServiceProvider cryptotedes = new DESCryptoServiceProvider();
+                DESCryptoServiceProvider cryptoservice = new DESCryptoServiceProvider();
                 //加密所需的key和IV都是八个传统的字符
                 if (string.IsNullOrEmpty(sKey) || sKey == "")
                 {
                     sKey = "YOUR_KEY";
                 }
                 sIV = "YOUR_IV_";
-                byte[] Key = Encoding.ASCII.GetBytes(sIV);
-                byte[] IV = Encoding.ASCII.GetBytes(sKey);
+                byte[] IV = Encoding.ASCII.GetBytes(sIV);
+                byte[] Key = Encoding.ASCII.GetBytes(sKey);
                 //读取文件数据
                 byte[] btEncrypt = File.ReadAllBytes(filePath);
                 //加密
                 FileStream fsOutput = new FileStream(outPath, FileMode.Create, FileAccess.Write);
-                ICryptoTransform encrypto = cryptotedes.CreateEncryptor(IV, Key);
+                ICryptoTransform encrypto = cryptoservice.CreateEncryptor(Key, IV);
                 CryptoStream encStream = new CryptoStream(fsOutput, encrypto, CryptoStreamMode.Write);
                 try
                 {
@@ -240,7 +240,7 @@ namespace Jalmera.Core
             string sIV = string.Empty;
             if (isExist)
             {
-                DESCryptoServiceProvider cryptotedes = new DESCryptoServiceProvider();
+                DESCryptoServiceProvider cryptoservice = new DESCryptoServiceProvider();
                 //解密所需的key和IV都是八个传统的字符
                 if (string.IsNullOrEmpty(sKey) || sKey == "")
                 {
@@ -256,11 +256,11 @@ namespace Jalmera.Core
                 FileStream fsRead = new FileStream(filePath, FileMode.Open, FileAccess.Read);
                 try
                 {
-                    ICryptoTransform decrypto = cryptotedes.CreateDecryptor(Key, IV);
+                    ICryptoTransform decrypto = cryptoservice.CreateDecryptor(Key, IV);
 
-                    CryptoStream encStream = new CryptoStream(fsRead, decrypto, CryptoStreamMode.Read);
+                    CryptoStream decStream = new CryptoStream(fsRead, decrypto, CryptoStreamMode.Read);
                     int count;
-                    while ((count = encStream.Read(btFile, readLength, btFile.Length - readLength)) > 0)
+                    while ((count = decStream.Read(btFile, readLength, btFile.Length - readLength)) > 0)
                     {
                         readLength += count;
                     }
