@@ -45,8 +45,8 @@ namespace Jalmera.Core
                     break;
                 case EncryptType.MD5:
                     byte[] signDataBytes = Encoding.Unicode.GetBytes(strEncrypt.ToCharArray());
-                    HashAlgorithm hashAlgorithm = (HashAlgorithm)new MD5CryptoServiceProvider();
-                    byte[] hashBytes = (hashAlgorithm.ComputeHash(signDataBytes));
+                    HashAlgorithm hashAlgorithm = new MD5CryptoServiceProvider();
+                    byte[] hashBytes = hashAlgorithm.ComputeHash(signDataBytes);
                     result = Convert.ToBase64String(hashBytes);
                     break;
                 case EncryptType.SHA1:
@@ -142,16 +142,14 @@ namespace Jalmera.Core
                         byte[] inputByte = new byte[strDecrypt.Length / 2];
                         for (int x = 0; x < strDecrypt.Length / 2; x++)
                         {
-                            int i = (Convert.ToInt32(strDecrypt.Substring(x * 2, 2), 16));
-                            inputByte[x] = (byte)i;
+                            inputByte[x] = (byte)Convert.ToInt32(strDecrypt.Substring(x * 2, 2), 16);
                         }
                         //sKey必须为长度24的字符串
                         cryptotedes.Key = Encoding.ASCII.GetBytes(sKey);
                         //sIV必须为长度8的字符串
                         cryptotedes.IV = Encoding.ASCII.GetBytes(sIV);
                         MemoryStream ms = new MemoryStream();
-                        ICryptoTransform icryptotranser = cryptotedes.CreateDecryptor();
-                        CryptoStream cs = new CryptoStream(ms, icryptotranser, CryptoStreamMode.Write);
+                        CryptoStream cs = new CryptoStream(ms, cryptotedes.CreateDecryptor(), CryptoStreamMode.Write);
                         cs.Write(inputByte, 0, inputByte.Length);
                         cs.FlushFinalBlock();
                         result = Encoding.Default.GetString(ms.ToArray());
