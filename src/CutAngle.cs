@@ -10,10 +10,10 @@ namespace Jalmera.Core
     /// </summary>
     public class CutAngle
     {
-        public void _Type(Control sender, double p_2)
+        public void _Type(Control sender, double tension)
         {
-            GraphicsPath m_path = new GraphicsPath();
-            Point[] ptr_2 = new Point[]{
+            GraphicsPath path = new GraphicsPath();
+            Point[] points = new Point[]{
                 new Point(0, 6),
                 new Point(0, 5),
                 new Point(1, 3),
@@ -39,15 +39,15 @@ namespace Jalmera.Core
                 new Point(0, sender.Height - 5),
                 new Point(0, sender.Height - 6),
             }; //可分割圆弧的点阵
-            m_path.AddClosedCurve(ptr_2, (float)p_2); //通过设置的点阵与弧度添加到path中
-            sender.Region = new Region(m_path); //关键一步，让控件根据Path进行绘制窗口区域，多余部分切割掉
-            m_path.Dispose();
+            path.AddClosedCurve(points, (float)tension); //通过设置的点阵与弧度添加到path中
+            sender.Region = new Region(path); //关键一步，让控件根据Path进行绘制窗口区域，多余部分切割掉
+            path.Dispose();
         }
 
-        public void Type(Control sender, double p_2)
+        public void Type(Control sender, double tension)
         {
-            GraphicsPath m_path = new GraphicsPath();
-            Point[] ptr_2 = new Point[]{
+            GraphicsPath path = new GraphicsPath();
+            Point[] points = new Point[]{
                 new Point(0, 6),
                 new Point(0, 5),
                 new Point(1, 3),
@@ -73,9 +73,9 @@ namespace Jalmera.Core
                 new Point(0, sender.Height - 5),
                 new Point(0, sender.Height - 6),
             }; //可分割圆弧的点阵
-            m_path.AddClosedCurve(ptr_2, (float)p_2); //通过设置的点阵与弧度添加到path中
-            sender.Region = new Region(m_path); //关键一步，让控件根据Path进行绘制窗口区域，多余部分切割掉
-            m_path.Dispose();
+            path.AddClosedCurve(points, (float)tension); //通过设置的点阵与弧度添加到path中
+            sender.Region = new Region(path); //关键一步，让控件根据Path进行绘制窗口区域，多余部分切割掉
+            path.Dispose();
         }
     }
 }
